@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ObjectController : MonoBehaviour
+{
+    public int x;
+    public int y;
+
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RobotController : MonoBehaviour
+{
+
+    public void HideRobot()
+    {
+        this.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class StickController : MonoBehaviour
+{
+    public bool mouseIsOnSun;
+    void OnMouseEnter()
+    {
+        mouseIsOnSun = true;
+    }
+    void OnMouseExit()
+    {
+        mouseIsOnSun = false;
+    }
+    
+    
+}

@@ -1,0 +1,6 @@
+using SelbeRio.Events;
+
+public class MeteorMouseEvent : GenericMouseEvent<Meteor>
+{
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapMouseEvent : SelbeRio.Events.GenericMouseEvent<MathMap>
+    {
+      public MapMouseEvent() { }
+    }
