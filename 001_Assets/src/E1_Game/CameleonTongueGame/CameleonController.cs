@@ -1,3 +1,4 @@
+using SelbeRio;
 using SelbeRio.Common;
 using SelbeRio.Events;
 using SelbeRio.Sound;

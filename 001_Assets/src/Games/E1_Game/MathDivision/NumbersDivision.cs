@@ -181,6 +181,7 @@ public class NumbersDivision : MonoBehaviour
         if (type == MouseEventType.MouseDown)
         {
             TargetIndex = Array.IndexOf(PadCiliders, target);
+            sum = (int)(10 * LeftZeciNumbers[index].CurrentChildIndex + LeftUnitatiNumbers[index].CurrentChildIndex) / (int)RightNumbers[index].CurrentChildIndex;
             NumberResul[index].setCurrentChildIndex(TargetIndex);
             if (sum == TargetIndex)
             {

@@ -1,0 +1,29 @@
+// The Player: `dotnet run --project example/Player -- START` plays the game whose start class is START,
+// reading one command a line from standard input (see README).
+using System;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        if (args.Length == 0)
+        {
+            Console.Error.WriteLine("usage: Player START | ActivationV3Converter FOLDER PACKAGE FINGERPRINT");
+            return 2;
+        }
+        Host.Start(args[0]);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                if (!Host.Run(line)) break;
+            }
+            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+            {
+                Console.WriteLine("? " + e.Message);
+            }
+        }
+        return 0;
+    }
+}
