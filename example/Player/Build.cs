@@ -1,4 +1,5 @@
 // The host's part: helpers that keep each scene short (objects, digit sequences, pads, lives, clips, prefabs).
+using System.Reflection;
 using SelbeRio.GameUtil;
 using SelbeRio.Visual;
 using UnityEngine;
@@ -48,8 +49,14 @@ public static class Build
         return lives;
     }
 
-    /// <summary>A silent clip named after its field.</summary>
-    public static AudioClip Clip(string name) => new AudioClip { name = name };
+    /// <summary>Gives each AudioClip field of the script a silent clip named after the field.</summary>
+    public static void Clips(Component script)
+    {
+        foreach (FieldInfo field in script.GetType().GetFields())
+        {
+            if (field.FieldType == typeof(AudioClip)) field.SetValue(script, new AudioClip { name = field.Name });
+        }
+    }
 
     /// <summary>A prefab outside the scene.</summary>
     public static GameObject Prefab(string name) => Engine.MarkPrefab(Obj(name));

@@ -20,12 +20,16 @@ public static class Host
     }
 
     /// <summary>
-    /// The first active object of that name (or else any of that name); "a/b" names b under a.
+    /// The first active object of that name (or else any of that name); "a/b" names b under a;
+    /// "name#N" the N-th active one (#1 the first), for clones that share a name.
     /// </summary>
     public static GameObject Find(string path)
     {
+        int hash = path.LastIndexOf('#'), nth = 1;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+        else nth = 1;
         GameObject[] all = Engine.Roots.SelectMany(Tree).Where(go => PathOf(go).EndsWith("/" + path) || PathOf(go) == path).ToArray();
-        GameObject found = all.FirstOrDefault(go => go.activeInHierarchy) ?? all.FirstOrDefault();
+        GameObject found = all.Where(go => go.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? (nth == 1 ? all.FirstOrDefault() : null);
         return found ?? throw new ArgumentException("no object named " + path);
     }
 
@@ -40,7 +44,10 @@ public static class Host
         }
     }
 
-    /// <summary>The active objects under the named one (every root if none), indented, with what they show.</summary>
+    /// <summary>
+    /// The active objects under the named one (every root if none), indented, with what they show: a sequence's
+    /// child, a number display's number, a sprite other than the blank one.
+    /// </summary>
     public static string Show(string path = null)
     {
         StringBuilder text = new StringBuilder();
@@ -56,6 +63,8 @@ public static class Host
         if (sequence != null) text.Append(" [" + sequence.CurrentChildIndex + "]");
         NumberDisplay display = go.GetComponent<NumberDisplay>();
         if (display != null) text.Append(" = " + display.number);
+        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.sprite != null && sprite.sprite.name != "blank") text.Append(" (" + sprite.sprite.name + ")");
         text.AppendLine();
         foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, text);
     }

@@ -8,9 +8,7 @@ public static partial class Scenes
     {
         MainCamera();
         CosmosMathCalculation game = Obj<CosmosMathCalculation>("game");
-        game.clickFX = Clip("clickFX");
-        game.goodFX = Clip("goodFX");
-        game.badFX = Clip("badFX");
+        Clips(game);
         game.lifes = Lives();
         game.NumPad = Obj("NumPad");
         for (int i = 0; i < 10; i++) Sequence("key" + i, game.NumPad, 10, i, -3);

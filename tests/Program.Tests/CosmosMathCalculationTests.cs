@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class CosmosMathTests
+public class CosmosMathCalculationTests
 {
     /// <summary>The keys that answer the question on screen.</summary>
     static int[] Answer()
