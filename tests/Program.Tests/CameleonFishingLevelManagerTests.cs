@@ -1,0 +1,29 @@
+// Tests of CameleonFishingLevelManager: lines from the stick to the fish win; a line through a bad object costs a life.
+using Xunit;
+
+public class CameleonFishingLevelManagerTests
+{
+    [Fact]
+    public void LinesFromStickToFishWinBothLevels()
+    {
+        Host.Start("CameleonFishingLevelManager");
+        for (int level = 0; level < 2; level++)
+        {
+            Host.Run("drag stick -3,2 -2,2 0,0");
+            Host.Run("touch good0 lineHolder0");
+            Host.Run("touch stick lineHolder0");
+            Host.Run("touch fish lineHolder0");
+            Host.Run("wait 1.2");
+        }
+        Assert.True(Play.Said("die(1)"));
+    }
+
+    [Fact]
+    public void LineThroughRockCostsALife()
+    {
+        Host.Start("CameleonFishingLevelManager");
+        Host.Run("drag stick -3,2 -2,2 0,0");
+        Host.Run("touch rock lineHolder0");
+        Assert.Equal(2, Play.Lives());
+    }
+}

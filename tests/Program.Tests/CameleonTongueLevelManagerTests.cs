@@ -1,0 +1,19 @@
+// Test of CameleonTongueLevelManager: pulling the CD to the cameleon wins each level.
+using Xunit;
+
+public class CameleonTongueLevelManagerTests
+{
+    [Fact]
+    public void PullingTheCDToTheCameleonWinsBothLevels()
+    {
+        Host.Start("CameleonTongueLevelManager");
+        for (int level = 0; level < 2; level++)
+        {
+            Host.Run("click eatCD");
+            Host.Run("touch tongueTop eatCD");
+            Host.Run("touch eatCD cameleon");
+            Host.Run("wait 1");
+        }
+        Assert.True(Play.Said("die(1)"));
+    }
+}
