@@ -6,10 +6,15 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        if (args.Length == 0)
+        if (args.Length == 0 || (args[0] == "ActivationV3Converter" && args.Length != 4))
         {
             Console.Error.WriteLine("usage: Player START | ActivationV3Converter FOLDER PACKAGE FINGERPRINT");
             return 2;
+        }
+        if (args[0] == "ActivationV3Converter")
+        {
+            Converter.Run(args[1], args[2], args[3]);
+            return 0;
         }
         Host.Start(args[0]);
         string line;
