@@ -47,7 +47,7 @@ public class ActivationV3ConverterTests
     [Fact]
     public void ValidCodeStartsTheUpgradeThatTheServerRefuses()
     {
-        byte[] key = Encoding.ASCII.GetBytes(Locale.Historical.ActivationCodeKey()), json = Encoding.ASCII.GetBytes("{\"customer\": 12345}");
+        byte[] key = Encoding.ASCII.GetBytes(Locale.Historical.ActivationCodeKey()), json = Encoding.ASCII.GetBytes("{\"customer\": \"school\", \"id\": 12345}");
         using DES des = DES.Create();
         Run(fileCode: Convert.ToBase64String(des.CreateEncryptor(key, key).TransformFinalBlock(json, 0, json.Length)));
         Assert.True(Play.Said("ConvertToV4 returned True"));

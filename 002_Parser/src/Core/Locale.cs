@@ -25,13 +25,11 @@ namespace SelbeRio.Interface.DRM.Code.V4.Activation
             public static string ConverterErrorCodeAlreadyExists() { return "ConverterErrorCode"; }
         }
 
-        /// JObject's string indexer reads top-level properties only, so the converter's check
-        /// ContainsKey(Customer()) and its read of [CustomerID()] both look at one key: the value of
-        /// "customer" is the customer id itself, e.g. {"customer": 12345}.
+        /// A V3 code holds the customer and, beside it, the customer's id: {"customer": "...", "id": 12345}.
         public static class ActivationV3ConverterObjectKeys
         {
             public static string Customer() { return "customer"; }
-            public static string CustomerID() { return "customer"; }
+            public static string CustomerID() { return "id"; }
         }
 
         public static class ActivationV3ConverterPrefsKeys
