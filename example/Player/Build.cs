@@ -42,6 +42,14 @@ public static class Build
         return keys;
     }
 
+    /// <summary>A pad of ten keys: numPad shows the digits (key0..key9 showing 0..9), pad0..pad9 take the clicks.</summary>
+    public static GameObject[] NumberPad<TCollider>(out GameObject numPad) where TCollider : Collider2D, new()
+    {
+        numPad = Obj("numPad");
+        for (int i = 0; i < 10; i++) Sequence("key" + i, numPad, 10, i, -3);
+        return Pad<TCollider>("pad", null, 10);
+    }
+
     public static LifeHUD Lives(int count = 3)
     {
         LifeHUD lives = Obj<LifeHUD>("lives");

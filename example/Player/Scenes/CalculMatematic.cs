@@ -11,9 +11,7 @@ public static partial class Scenes
         Clips(game);
         game.lifes = Lives();
         game.frame = Obj("frame");
-        game.numPad = Obj("numPad");
-        for (int i = 0; i < 10; i++) Sequence("key" + i, game.numPad, 10, i, -3);
-        game.NumPadColider = Pad<BoxCollider2D>("pad", null, 10);
+        game.NumPadColider = NumberPad<BoxCollider2D>(out game.numPad);
         // "operation": left (h t u) op (0 +, 1 -) right (t u) = answer (h t u), each place with a blank
         game.OperationObject = Obj("operation");
         game.operationBoxLeft = Obj("left", game.OperationObject);

@@ -10,9 +10,7 @@ public static partial class Scenes
         CosmosMathCalculation game = Obj<CosmosMathCalculation>("game");
         Clips(game);
         game.lifes = Lives();
-        game.NumPad = Obj("NumPad");
-        for (int i = 0; i < 10; i++) Sequence("key" + i, game.NumPad, 10, i, -3);
-        game.padColliders = Pad<CircleCollider2D>("pad", null, 10);
+        game.padColliders = NumberPad<CircleCollider2D>(out game.NumPad);
 
         GameObject operations = Obj("operations");
         game.operationSequence = operations;

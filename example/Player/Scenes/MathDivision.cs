@@ -10,9 +10,7 @@ public static partial class Scenes
         MathDivision game = Obj<MathDivision>("game");
         Clips(game);
         game.lifes = Lives();
-        game.numberPad = Obj("numPad");
-        for (int i = 0; i < 10; i++) Sequence("key" + i, game.numberPad, 10, i, -3);
-        game.padColliders = Pad<BoxCollider2D>("pad", null, 10);
+        game.padColliders = NumberPad<BoxCollider2D>(out game.numberPad);
         game.Robot = Obj("robot");
         game.StrechFX = Effect("StrechFX").gameObject;
         // equation i: "eqi/dividend/tens units" : "eqi/divisor/digit" = "eqi/result/digit"

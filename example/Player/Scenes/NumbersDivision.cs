@@ -9,9 +9,7 @@ public static partial class Scenes
     {
         MainCamera();
         NumbersDivision game = Obj<NumbersDivision>("game");
-        game.NumPad = Obj("numPad");
-        for (int i = 0; i < 10; i++) Sequence("key" + i, game.NumPad, 10, i, -3);
-        game.PadCiliders = Pad<BoxCollider2D>("pad", null, 10);
+        game.PadCiliders = NumberPad<BoxCollider2D>(out game.NumPad);
         game.Robot = Obj("robot");
         game.StrechPsFx = Effect("StrechPsFx").gameObject;
         // operation i: "opi/tens units" : "opi/divisor" = "opi/result/digit"
