@@ -67,7 +67,7 @@ namespace UnityEngine
             if (activeField == value) return;
             activeField = value;
             if (value) Engine.AwakeTree(this);
-            else Engine.StopCoroutinesIn(this);
+            else Engine.StopInactiveCoroutines();
         }
 
         internal void Attach(Component c)
@@ -169,6 +169,7 @@ namespace UnityEngine
             get => parentField;
             set
             {
+                if (ReferenceEquals(value, parentField)) return;
                 Vector3 worldPosition = position;
                 Quaternion worldRotation = rotation;
                 Vector3 worldScale = lossyScale;
