@@ -26,8 +26,11 @@ public static class Host
     public static GameObject Find(string path)
     {
         int hash = path.LastIndexOf('#'), nth = 1;
-        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
-        else nth = 1;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n))
+        {
+            nth = n;
+            path = path.Substring(0, hash);
+        }
         GameObject[] all = Engine.Roots.SelectMany(Tree).Where(go => PathOf(go).EndsWith("/" + path) || PathOf(go) == path).ToArray();
         GameObject found = all.Where(go => go.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? (nth == 1 ? all.FirstOrDefault() : null);
         return found ?? throw new ArgumentException("no object named " + path);

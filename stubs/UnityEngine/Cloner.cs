@@ -69,12 +69,12 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (Serialized(f) && TryCopy(f.GetValue(source), f.FieldType, map, out object value)) f.SetValue(target, value);
+                    if (Serialized(f) && TryCopy(f.GetValue(source), map, out object value)) f.SetValue(target, value);
                 }
             }
         }
 
-        static bool TryCopy(object value, Type type, Dictionary<Object, Object> map, out object copy)
+        static bool TryCopy(object value, Dictionary<Object, Object> map, out object copy)
         {
             copy = value;
             if (value == null || value is string || value.GetType().IsValueType) return true;
@@ -85,11 +85,10 @@ namespace UnityEngine
             }
             if (value is Array array)
             {
-                Type element = array.GetType().GetElementType();
-                Array result = Array.CreateInstance(element, array.Length);
+                Array result = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
                 for (int i = 0; i < array.Length; i++)
                 {
-                    if (!TryCopy(array.GetValue(i), element, map, out object item)) return false;
+                    if (!TryCopy(array.GetValue(i), map, out object item)) return false;
                     result.SetValue(item, i);
                 }
                 copy = result;
@@ -98,11 +97,10 @@ namespace UnityEngine
             Type valueType = value.GetType();
             if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(List<>))
             {
-                Type element = valueType.GetGenericArguments()[0];
                 IList result = (IList)Activator.CreateInstance(valueType);
                 foreach (object item in (IList)value)
                 {
-                    if (!TryCopy(item, element, map, out object itemCopy)) return false;
+                    if (!TryCopy(item, map, out object itemCopy)) return false;
                     result.Add(itemCopy);
                 }
                 copy = result;

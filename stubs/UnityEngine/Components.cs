@@ -111,7 +111,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
-        public Vector3 GetPosition(int index) => m_Positions[index];
     }
 
     public class AudioClip : Object { }
@@ -137,8 +136,6 @@ namespace UnityEngine
             stopped = false;
             startTime = Time.time;
         }
-
-        public bool isStopped => !IsAlive();
 
         public bool IsAlive() => playing && Time.time - startTime < duration;
     }

@@ -7,12 +7,10 @@ namespace SelbeRio.Sound
     public class SoundClip
     {
         internal readonly AudioSource source;
-        public readonly string group;
 
-        internal SoundClip(AudioSource source, string group)
+        internal SoundClip(AudioSource source)
         {
             this.source = source;
-            this.group = group;
         }
 
         public void Play() => source.Play();
@@ -44,7 +42,7 @@ namespace SelbeRio.Sound
         {
             AudioSource source = gameObject.AddComponent<AudioSource>();
             source.clip = clip;
-            SoundClip sound = new SoundClip(source, group);
+            SoundClip sound = new SoundClip(source);
             sounds.Add(sound);
             return sound;
         }
