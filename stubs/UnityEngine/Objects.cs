@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy => activeField && !destroyed && (transform.parent == null ? !isPrefab : transform.parent.gameObject.activeInHierarchy);
 
-        internal bool InScene => transform.root.gameObject.isPrefab == false;
-
         public void SetActive(bool value)
         {
             if (activeField == value) return;
