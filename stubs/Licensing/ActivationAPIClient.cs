@@ -21,7 +21,7 @@ namespace SelbeRio.Interface.DRM.Code.V4.Activation.API.Request
             {
                 Status = APIResponseStatus.FAIL,
                 Data = null,
-                Message = "The licence server refused the activation: it cannot be reached from this build."
+                Message = "The licence server refused the activation, it cannot be reached from this build. ConverterErrorCode:FAIL"
             };
             callback?.Invoke(refusal, false);
         }

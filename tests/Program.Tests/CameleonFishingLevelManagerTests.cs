@@ -1,4 +1,5 @@
-// Tests of CameleonFishingLevelManager: lines from the stick to the fish win; a line through a bad object costs a life.
+// Tests of CameleonFishingLevelManager: lines from the stick to the fish win, and only from the stick; a line through
+// a bad object costs a life.
 using Xunit;
 
 public class CameleonFishingLevelManagerTests
@@ -16,6 +17,15 @@ public class CameleonFishingLevelManagerTests
             Host.Run("wait 1.2");
         }
         Assert.True(Play.Said("die(1)"));
+    }
+
+    [Fact]
+    public void ALineMustStartOnTheStick()
+    {
+        Host.Start("CameleonFishingLevelManager");
+        Host.Run("drag stick -3,2 -2,2 0,0");
+        Host.Run("drag lives 0,0 1,1 2,2");
+        Assert.Throws<System.ArgumentException>(() => Host.Find("lineHolder1"));
     }
 
     [Fact]

@@ -19,6 +19,8 @@ public static partial class Scenes
             GridPoperLevel("level1", "23#", "12.", "112"),
             GridPoperLevel("level2", "...", "1..", "211"),
         };
+        // face3's look hides a child, that its pop releases and shows
+        Obj("hidden", game.levels[0].smileyFaces[3].children[1]).SetActive(false);
     }
 
     /// <summary>A level from its rows, top first: '.' empty cell, '#' block (index 0), '1'..'4' a smiley of that kind.</summary>
