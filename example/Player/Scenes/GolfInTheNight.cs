@@ -26,16 +26,13 @@ public static partial class Scenes
         game.cameleon = Sequence("cameleon", null, 4, 240, -1);
         game.cameleon.setCurrentChildIndex(3);
         game.cameleonHeadPosition = Obj("head", null, 240, 0).transform;
-        // the questions: 0 along y, 1 "is" (negative, normal), 2 "will" (0, 1 unused, 2)
+        // the questions: 0 along y, whose two texts have variants (a third level that putQ picks from),
+        // 1 "is" (negative, normal), 2 "will" (0, 1 unused, 2)
         game.askText = Obj<ObjectSequence>("askText", null, 0, 4);
-        int[] texts = { 2, 2, 3 };
-        for (int i = 0; i < texts.Length; i++) Sequence(i.ToString(), game.askText.gameObject, texts[i]);
-        // the texts of question 0 (along y) have variants, a third level that putQ picks from
-        foreach (Transform text in game.askText.transform.GetChild(0))
-        {
-            for (int k = 0; k < 3; k++) Obj(k.ToString(), text.gameObject);
-            text.gameObject.AddComponent<ObjectSequence>();
-        }
+        GameObject yAxis = Sequence("0", game.askText.gameObject, 0).gameObject;
+        for (int t = 0; t < 2; t++) Sequence(t.ToString(), yAxis, 3);
+        Sequence("1", game.askText.gameObject, 2);
+        Sequence("2", game.askText.gameObject, 3);
         follower.toFollow = game.ball.transform;
         follower.maxX = 240;
     }
