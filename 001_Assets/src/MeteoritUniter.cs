@@ -101,6 +101,8 @@ public class MeteoritUniter : MainGameScript
                         
                         target.Selected = false;
                         firstSelected.Selected = false;
+                        target.Selectable = false;
+                        firstSelected.Selectable = false;
 
                         firstSelected.transform.DOMove(pairPoint, time).SetEase(Ease.Linear);
                         target.transform.DOMove(pairPoint, time).SetEase(Ease.Linear).OnComplete(() => { doneUniteTween(pair); });

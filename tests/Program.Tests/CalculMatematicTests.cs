@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class CalculMatematicTests
@@ -27,6 +29,27 @@ public class CalculMatematicTests
         }
         for (int i = 0; i < 6; i++) Host.Run("click robot");
         Assert.True(Play.Said("die(1)"));
+    }
+
+    [Fact]
+    public void TheRobotRisesStraightFromEachOfItsSevenPlacesOnceBeforeAnyAgain()
+    {
+        Host.Start("CalculMatematic", 1);
+        for (int r = 0; r < 6; r++)
+        {
+            Type(Answer());
+            Host.Run("wait 1.2");
+        }
+        float[] bottoms = Enumerable.Range(0, 7).Select(i => Host.Find("bottom" + i).transform.position.x).ToArray();
+        List<float> places = new List<float>();
+        while (places.Count < 7)
+        {
+            float x = Host.Find("robot").transform.position.x;
+            Assert.Contains(x, bottoms);
+            if (places.Count == 0 || places[places.Count - 1] != x) places.Add(x);
+            Host.Run("wait 0.1");
+        }
+        Assert.Equal(7, places.Distinct().Count());
     }
 
     [Fact]

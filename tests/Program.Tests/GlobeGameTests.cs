@@ -23,4 +23,22 @@ public class GlobeGameTests
         }
         Assert.True(Play.Said("die(1)"));
     }
+
+    [Fact]
+    public void AGlobeTakenWithUnitsAloneShowsItsTensOnceItPassesAHundred()
+    {
+        Host.Start("GlobeGame");
+        GlobeController[] globes = Host.Find("game").GetComponent<GlobeGame>().globeControllers;
+        globes[0].globeNumber = 400;
+        globes[1].globeNumber = 95;
+        Host.Run("click globe_0/quarter");
+        Host.Run("click globe_1/target");
+        Host.Run("wait 2.1");
+        Assert.True(globes[1].isPlayersGlobe && globes[1].globeNumber < 10);
+        Host.Run("click globe_0/half");
+        Host.Run("click globe_1/target");
+        Host.Run("wait 2.1");
+        Assert.True(Host.Find("globe_1/side/0/t").activeSelf);
+        Assert.Equal(globes[1].globeNumber, Play.Seq("globe_1/side/0/h") * 100 + Play.Seq("globe_1/side/0/t") * 10 + Play.Seq("globe_1/side/0/u"));
+    }
 }

@@ -21,4 +21,18 @@ public class MeteoritUniterTests
         }
         Assert.True(Play.Said("die(1)"));
     }
+
+    [Fact]
+    public void AMeteorOnItsWayToAPairCannotBePairedAgain()
+    {
+        Host.Start("MeteoritUniter", 1);
+        while (Engine.Roots.Count(go => go.name == "m0(Clone)") < 3) Host.Run("wait 1");
+        GameObject third = Host.Find("m0(Clone)#3");
+        Host.Run("click m0(Clone)#1");
+        Host.Run("click m0(Clone)#2");
+        Host.Run("click m0(Clone)#1");
+        Host.Run("click m0(Clone)#3");
+        Host.Run("wait 2.5");
+        Assert.True(third && third.GetComponent<Meteor>().Selected);
+    }
 }

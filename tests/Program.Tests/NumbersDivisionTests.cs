@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class NumbersDivisionTests
@@ -12,5 +13,6 @@ public class NumbersDivisionTests
             Host.Run("wait 2.1");
         }
         Assert.True(Play.Said("END GAME, GOOD"));
+        Assert.False(Host.Find("pad0").GetComponent<BoxCollider2D>().enabled);
     }
 }

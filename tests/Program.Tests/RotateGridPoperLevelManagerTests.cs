@@ -1,6 +1,7 @@
 // Plays RotateGridPoperLevelManager: pops any group of three or more alike, else turns the grid, until the game is won.
 using System.Collections.Generic;
 using SelbeRio.Visual;
+using UnityEngine;
 using Xunit;
 
 public class RotateGridPoperLevelManagerTests
@@ -42,5 +43,20 @@ public class RotateGridPoperLevelManagerTests
             Host.Run("wait 2.5");
         }
         Assert.True(Play.Said("die(1)"));
+    }
+
+    [Fact]
+    public void FacesFallDownAgainWhenTheGridIsTurnedBackToJustBelow360Degrees()
+    {
+        Host.Start("RotateGridPoperLevelManager");
+        Host.Run("click turnLeft");
+        Host.Run("wait 1.5");
+        // Unity's float rotations leave the angle a hair off the turn, so that turning back reads 359.99°
+        Host.Find("grid").transform.rotation = Quaternion.Euler(0, 0, 89.99f);
+        Host.Run("click turnRight");
+        Host.Run("wait 1.5");
+        Host.Run("click face3");
+        Host.Run("wait 0.5");
+        Assert.Equal("face0", Host.Find("cell_2_0").transform.GetChild(0).name);
     }
 }

@@ -351,6 +351,7 @@ public class CalculMatematic : MainGameScript
 
     public void RobotMove()
     {
+        Robot.transform.DOKill();
         Robot.transform.DOMove(new Vector2(Robot.transform.position.x, 1), 1).SetEase(Ease.Linear).OnComplete(() =>
         {
             Robot.transform.DOMove(RobotBottomPosition[robotIndex].transform.position, 1).OnComplete(RobotPositions);

@@ -229,7 +229,7 @@ public class RotateGridPoper : MonoBehaviour
 
     void MoveSmileyFacesAfterGridRotate()
     {
-        if (grid.transform.rotation.eulerAngles.z >= -1f && grid.transform.rotation.eulerAngles.z <= 1f)
+        if ((grid.transform.rotation.eulerAngles.z >= -1f && grid.transform.rotation.eulerAngles.z <= 1f) || grid.transform.rotation.eulerAngles.z >= 359f)
         {
             gridPosition = 0;
         } 

@@ -174,7 +174,7 @@ public class NumbersDivision : MonoBehaviour
         Layers[LayerIndex].SetActive(false);
         LayerIndex++;
         foreach (GameObject pad in PadCiliders)
-            pad.GetComponent<BoxCollider2D>().enabled = true;
+            pad.GetComponent<BoxCollider2D>().enabled = LayerIndex <= 5;
     }
     void Calculate(GameObject target, MouseEventType type)
     {

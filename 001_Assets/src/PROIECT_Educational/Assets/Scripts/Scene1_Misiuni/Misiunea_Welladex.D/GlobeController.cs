@@ -43,6 +43,7 @@ public class GlobeController : MonoBehaviour
 			{
 				numbers[(int)globe.CurrentChildIndex][2].gameObject.SetActive (true);
 			}
+			numbers[(int)globe.CurrentChildIndex][1].gameObject.SetActive (true);
 			numbers [(int)globe.CurrentChildIndex] [2].setCurrentChildIndex (globeNumber / 100);
 			int newNumber = globeNumber % 100;
 			numbers [(int)globe.CurrentChildIndex] [1].setCurrentChildIndex (newNumber / 10);
