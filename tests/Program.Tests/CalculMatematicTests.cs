@@ -18,15 +18,21 @@ public class CalculMatematicTests
         foreach (int digit in new[] { n % 10, n / 10 % 10, n / 100 % 10 }) Host.Run("click pad" + digit);
     }
 
-    [Fact]
-    public void SixRightAnswersThenSixHitsOnTheRobotWin()
+    /// <summary>Answers the six operations right; the robot then comes out.</summary>
+    static void SixRightAnswers()
     {
-        Host.Start("CalculMatematic");
         for (int r = 0; r < 6; r++)
         {
             Type(Answer());
             Host.Run("wait 1.2");
         }
+    }
+
+    [Fact]
+    public void SixRightAnswersThenSixHitsOnTheRobotWin()
+    {
+        Host.Start("CalculMatematic");
+        SixRightAnswers();
         for (int i = 0; i < 6; i++) Host.Run("click robot");
         Assert.True(Play.Said("die(1)"));
     }
@@ -35,11 +41,7 @@ public class CalculMatematicTests
     public void TheRobotRisesStraightFromEachOfItsSevenPlacesOnceBeforeAnyAgain()
     {
         Host.Start("CalculMatematic", 1);
-        for (int r = 0; r < 6; r++)
-        {
-            Type(Answer());
-            Host.Run("wait 1.2");
-        }
+        SixRightAnswers();
         float[] bottoms = Enumerable.Range(0, 7).Select(i => Host.Find("bottom" + i).transform.position.x).ToArray();
         List<float> places = new List<float>();
         while (places.Count < 7)
