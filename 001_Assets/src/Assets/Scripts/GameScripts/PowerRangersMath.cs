@@ -692,7 +692,7 @@ public class PowerRangersMath : MainGameScript
 
             score++;
 
-            ParticleSystemCleaner effect = Instantiate(goodEffectPrefab, effectPosition, Quaternion.identity) as ParticleSystemCleaner;
+            ParticleSystemCleaner effect = Instantiate(goodEffectPrefab, effectPosition, Quaternion.identity);
             effect.ParticleSystemDone += GoodEffectDone;
         }
     }

@@ -89,7 +89,7 @@ public class GlobeController : MonoBehaviour
 					return;
 				}
 				mainScript.RemovePoints ();
-				GameObject greenEffect = (GameObject)Instantiate (greenEffectObjectPrefab, mainScript.globeControllers[mainScript.senderIndex].transform.position, Quaternion.identity);
+				GameObject greenEffect = Instantiate (greenEffectObjectPrefab, mainScript.globeControllers[mainScript.senderIndex].transform.position, Quaternion.identity);
 				greenEffect.transform.DORotate (new Vector3(transform.position.x, transform.position.y, transform.position.z - 180), 0.01f).SetEase(Ease.Linear);
 				greenEffect.transform.DOMove(target.transform.position, 2).SetEase(Ease.Linear).OnComplete(delegate {
 					EffectMoveDone(greenEffect);

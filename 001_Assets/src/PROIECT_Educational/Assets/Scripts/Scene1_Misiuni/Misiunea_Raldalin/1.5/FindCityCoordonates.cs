@@ -208,7 +208,7 @@ public class FindCityCoordonates : MainGameScript
 				Debug.Log ("GOOD MATCH");
 				sManager.Play (goodFXClip);
 				Vector3 pos = lineNumbers [1].transform.position;
-				GameObject obj = (GameObject)Instantiate (circlePrefab, lineDot.position, Quaternion.identity);
+				GameObject obj = Instantiate (circlePrefab, lineDot.position, Quaternion.identity);
 				instantiatedCircles.Add (obj);
 				if (asked >= toAsk) 
 				{
@@ -216,7 +216,7 @@ public class FindCityCoordonates : MainGameScript
 					lineRenderer.enabled = true;
 					pos = new Vector3 (-2.8f, 0, 0);
 				}
-				ParticleSystemCleaner clone = (ParticleSystemCleaner)Instantiate (goodEffectPrefab, pos, Quaternion.identity);
+				ParticleSystemCleaner clone = Instantiate (goodEffectPrefab, pos, Quaternion.identity);
 				clone.ParticleSystemDone += GoodEffectDone;
 			} 
 			else 
@@ -263,13 +263,11 @@ public class FindCityCoordonates : MainGameScript
 
 	void putQ () {
 		asked++;
-		int nr;
 		if(asked ==0||asked ==2)
 		{
 			do
 			{
-			    nr = UnityEngine.Random.Range(100, 500);
-			    currentCoord = nr;
+			    currentCoord = UnityEngine.Random.Range(100, 500);
 			}
 			while(currentCoord%100<10||currentCoord%10==0);
 		}
@@ -277,16 +275,15 @@ public class FindCityCoordonates : MainGameScript
 		{
 			do
 			{
-			    nr = UnityEngine.Random.Range(500, 1000);
-			    currentCoord=nr;
+			    currentCoord = UnityEngine.Random.Range(500, 1000);
 			}while(currentCoord%100<10||currentCoord%10==0);
 		}
 		alreadyUsedCoords.Add (currentCoord);
 
 		lineNumbers [2].setCurrentChildIndex (currentCoord / 100);
-		int i = currentCoord % 100;
-		lineNumbers [1].setCurrentChildIndex (i / 10);
-		lineNumbers [0].setCurrentChildIndex (i % 10);
+		int tensAndUnits = currentCoord % 100;
+		lineNumbers [1].setCurrentChildIndex (tensAndUnits / 10);
+		lineNumbers [0].setCurrentChildIndex (tensAndUnits % 10);
 
 		float time = timeCalc.calcTime (line.position, new Vector3 (lineXCoords [asked], 0, 0));
 		time *= 2;

@@ -25,7 +25,7 @@ public class Spawner : MonoBehaviour {
 		Molecule_Script whatToSpawn = spawnPrefabs[spawner.getRandom()];
 
 		Quaternion spawnRotation = Quaternion.identity;
-		Molecule_Script clone = (Molecule_Script) Instantiate(whatToSpawn, transform.position, spawnRotation);
+		Molecule_Script clone = Instantiate(whatToSpawn, transform.position, spawnRotation);
 		Geom.launchObj (clone.gameObject, transform.position, goToThisPositions.transform.position, LauchForce);
 
 		return clone;
