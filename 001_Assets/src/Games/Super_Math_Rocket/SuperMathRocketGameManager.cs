@@ -30,10 +30,10 @@ public class Calculation
 
 	public string ToString(bool includeEqual)
 	{
-		// determine operand
-		string operand = (this.isAddition ? "+" : "-");
+		// determine operator
+		string op = (this.isAddition ? "+" : "-");
 
 		// call for string
-		return this.nr1.ToString() + operand + this.nr2.ToString() +  (includeEqual ? "=" + this.nr3.ToString() : "");
+		return this.nr1.ToString() + op + this.nr2.ToString() +  (includeEqual ? "=" + this.nr3.ToString() : "");
 	}
 }

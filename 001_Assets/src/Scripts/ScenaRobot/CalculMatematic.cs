@@ -57,7 +57,7 @@ public class CalculMatematic : MainGameScript
     Randomizer robotPosIndex;
     public GameObject RobotLife;
     int buletOut = 5;
-    float index = 0.16666667F;
+    float robotLifeStep = 0.16666667F;
 	public GameObject OperationObject;
 
     bool IsMoving = true;
@@ -107,11 +107,11 @@ public class CalculMatematic : MainGameScript
         firstNumberIndex = operationBoxLeft.GetComponentsInChildren<ObjectSequence>();
         SecondNumberIndex = operationBoxRight.GetComponentsInChildren<ObjectSequence>();
 
-        int i1 = 0;
+        int digit = 0;
         foreach (var item in numPad.GetComponentsInChildren<ObjectSequence>())
         {
-            item.setCurrentChildIndex(i1);
-            i1 += 1;
+            item.setCurrentChildIndex(digit);
+            digit += 1;
         }
 
 
@@ -363,7 +363,7 @@ public class CalculMatematic : MainGameScript
         if (type == MouseEventType.MOUSE_CLICK)
         {
             pockFXClip.Play();
-            RobotLife.transform.localScale += new Vector3(index, 0);
+            RobotLife.transform.localScale += new Vector3(robotLifeStep, 0);
             Instantiate(PunchSpikyFX, Robot.transform.position, Quaternion.identity);
             Bullets[buletOut].SetActive(false);
             buletOut--;

@@ -37,7 +37,7 @@ public class RobotGeom : MainGameScript {
     Randomizer rnd;
     private int IndexRandom;
     List<int> arrayNumbers = new List<int>();
-    bool Inactiv = true;
+    bool Activ = true;
 
     private SoundClip goodFXClip;
     private SoundClip badFXClip;
@@ -99,8 +99,8 @@ public class RobotGeom : MainGameScript {
             if (tunNumberIndex == robotSeqIndex)
             {
                 Debug.Log("Good Click");
-                Vector2 robotSpawnPosition = Robots[targetIndex].transform.position - Tun.transform.position;
-                Tun.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(robotSpawnPosition.y, robotSpawnPosition.x) * Mathf.Rad2Deg - 90);
+                Vector2 toRobot = Robots[targetIndex].transform.position - Tun.transform.position;
+                Tun.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(toRobot.y, toRobot.x) * Mathf.Rad2Deg - 90);
                 StartCoroutine(WaitAndShot());
                 canClick = false;
 
@@ -139,7 +139,7 @@ public class RobotGeom : MainGameScript {
     {
         if (EndGameIndex >3)
         {
-            Inactiv = false;
+            Activ = false;
         } 
    
         
@@ -178,7 +178,7 @@ public class RobotGeom : MainGameScript {
                 Robots[targetIndex].transform.rotation = Quaternion.Euler(-9.949326f, -180, 9.035001f);
             }
             Tun.transform.rotation = Quaternion.Euler(0, -4.5363f, 0);
-            if (Inactiv == true)
+            if (Activ == true)
             {
                 Invoke("GetFigure", 0f);
             }

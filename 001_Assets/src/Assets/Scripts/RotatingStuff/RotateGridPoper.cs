@@ -108,7 +108,7 @@ public class RotateGridPoper : MonoBehaviour
 
     bool MoreMoves()
     {
-        bool canClick = false;
+        bool hasMoreMoves = false;
 
         int[] HelpArr = new int[4];
         for (int i = 0; i<4; i++)
@@ -125,14 +125,14 @@ public class RotateGridPoper : MonoBehaviour
                     HelpArr[o.CurrentChildIndex - 1]++;
                     if (HelpArr[o.CurrentChildIndex - 1] > 2)
                     {
-                        canClick = true;
+                        hasMoreMoves = true;
                         break;
                     }
                 }
             }
         }
 
-        return canClick;
+        return hasMoreMoves;
     }
 
     List<GameObject> smileyFacesToRemove;

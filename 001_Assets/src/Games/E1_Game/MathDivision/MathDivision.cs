@@ -44,7 +44,7 @@ public class MathDivision : MainGameScript
 
 
 
-    int suma;
+    int quotient;
     int N1Index;
     int N2Index;
     int FirstCifra;
@@ -112,15 +112,15 @@ public class MathDivision : MainGameScript
         GetFirstNumber();
         GetSecondNumber();
         int modulo = N1Index % N2Index;
-        suma = N1Index / N2Index;
-        while (modulo != 0 || suma >= 10)
+        quotient = N1Index / N2Index;
+        while (modulo != 0 || quotient >= 10)
         {
             GetFirstNumber();
             GetSecondNumber();
             modulo = N1Index % N2Index;
-            suma = N1Index / N2Index;
+            quotient = N1Index / N2Index;
         }
-        Debug.Log(N1Index.ToString() + "/" + N2Index.ToString() + "=" + suma.ToString());
+        Debug.Log(N1Index.ToString() + "/" + N2Index.ToString() + "=" + quotient.ToString());
     }
 
     IEnumerator wait()
@@ -164,7 +164,7 @@ public class MathDivision : MainGameScript
             int index = Array.IndexOf(padColliders, target);
             RezultatIndex[resIndex].setCurrentChildIndex(index);
 
-            if (suma == index)
+            if (quotient == index)
             {
                 foreach (GameObject pad in padColliders)
                     pad.GetComponent<BoxCollider2D>().enabled = false;

@@ -23,7 +23,7 @@ public class NumbersDivision : MonoBehaviour
     public GameObject[] operatori;
     ObjectSequence[] numbers;
     int TargetIndex;
-    int sum;
+    int quotient;
     public GameObject Robot;
     public GameObject StrechPsFx;
     public GameObject[] Layers;
@@ -84,61 +84,61 @@ public class NumbersDivision : MonoBehaviour
         {
             NumberSequence.randomRule.Reset();
         }
-        int num1 = NumberSequence.getRandom(false);
-        LeftZeciNumbers[index].setCurrentChildIndex(num1);
+        int tensDigit = NumberSequence.getRandom(false);
+        LeftZeciNumbers[index].setCurrentChildIndex(tensDigit);
 
         if (!NumberSequence.randomRule.hasNumbersLeft())
         {
             NumberSequence.randomRule.Reset();
         }
-        int num2 = NumberSequence.getRandom(false);
-        LeftUnitatiNumbers[index].setCurrentChildIndex(num2);
+        int unitsDigit = NumberSequence.getRandom(false);
+        LeftUnitatiNumbers[index].setCurrentChildIndex(unitsDigit);
 
         if (!NumberSequence.randomRule.hasNumbersLeft())
         {
             NumberSequence.randomRule.Reset();
         }
-        int num3 = NumberSequence.getRandom(false);
-        RightNumbers[index].setCurrentChildIndex(num3);
+        int divisorDigit = NumberSequence.getRandom(false);
+        RightNumbers[index].setCurrentChildIndex(divisorDigit);
 
-        uint numerator = 10 * LeftZeciNumbers[index].CurrentChildIndex;
-        int N1 = (int)LeftUnitatiNumbers[index].CurrentChildIndex;
-        int numerator2 = (int)numerator + N1;
+        uint tensValue = 10 * LeftZeciNumbers[index].CurrentChildIndex;
+        int unitsValue = (int)LeftUnitatiNumbers[index].CurrentChildIndex;
+        int numerator = (int)tensValue + unitsValue;
         int Numitor = (int)RightNumbers[index].CurrentChildIndex;
-        Modulo = numerator2 % Numitor;
-        sum = numerator2 / Numitor;
-        while (Modulo != 0 || sum >= 10)
+        Modulo = numerator % Numitor;
+        quotient = numerator / Numitor;
+        while (Modulo != 0 || quotient >= 10)
         {
             if (!NumberSequence.randomRule.hasNumbersLeft())
             {
                 NumberSequence.randomRule.Reset();
             }
-            num1 = NumberSequence.getRandom(false);
-            LeftZeciNumbers[index].setCurrentChildIndex(num1);
+            tensDigit = NumberSequence.getRandom(false);
+            LeftZeciNumbers[index].setCurrentChildIndex(tensDigit);
 
             if (!NumberSequence.randomRule.hasNumbersLeft())
             {
                 NumberSequence.randomRule.Reset();
             }
-            num2 = NumberSequence.getRandom(false);
-            LeftUnitatiNumbers[index].setCurrentChildIndex(num2);
+            unitsDigit = NumberSequence.getRandom(false);
+            LeftUnitatiNumbers[index].setCurrentChildIndex(unitsDigit);
 
             if (!NumberSequence.randomRule.hasNumbersLeft())
             {
                 NumberSequence.randomRule.Reset();
             }
-            num3 = NumberSequence.getRandom(false);
-            RightNumbers[index].setCurrentChildIndex(num3);
+            divisorDigit = NumberSequence.getRandom(false);
+            RightNumbers[index].setCurrentChildIndex(divisorDigit);
 
-            numerator = 10 * LeftZeciNumbers[index].CurrentChildIndex;
-            N1 = (int)LeftUnitatiNumbers[index].CurrentChildIndex;
-            numerator2 = (int)numerator + N1;
+            tensValue = 10 * LeftZeciNumbers[index].CurrentChildIndex;
+            unitsValue = (int)LeftUnitatiNumbers[index].CurrentChildIndex;
+            numerator = (int)tensValue + unitsValue;
             Numitor = (int)RightNumbers[index].CurrentChildIndex;
-            Modulo = numerator2 % Numitor;
-            sum = numerator2 / Numitor;
+            Modulo = numerator % Numitor;
+            quotient = numerator / Numitor;
 
         }
-        Debug.Log(numerator2.ToString() + ":" + Numitor.ToString() + "=" + sum.ToString());
+        Debug.Log(numerator.ToString() + ":" + Numitor.ToString() + "=" + quotient.ToString());
     }
     IEnumerator GetRezultat()
     {
@@ -146,7 +146,7 @@ public class NumbersDivision : MonoBehaviour
         ObjectSequence[] disabled = DisabledOperations[CurentIndex].GetComponentsInChildren<ObjectSequence>();
         ObjectSequence[] results = hideRezultat[showRezultat].GetComponentsInChildren<ObjectSequence>();
 
-        SpriteRenderer[] disabled2 = DisabledOperations[CurentIndex].GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] disabledRenderers = DisabledOperations[CurentIndex].GetComponentsInChildren<SpriteRenderer>();
 
         Layers[LayerIndex].GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 
@@ -155,9 +155,9 @@ public class NumbersDivision : MonoBehaviour
             disabled[i].CurrentChild.GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
         }
 
-        for (int i = 0; i < disabled2.Length; i++)
+        for (int i = 0; i < disabledRenderers.Length; i++)
         {
-            disabled2[i].GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
+            disabledRenderers[i].GetComponent<SpriteRenderer>().DOFade(0, 1.5f).SetEase(Ease.Linear);
 
         }
 
@@ -181,9 +181,9 @@ public class NumbersDivision : MonoBehaviour
         if (type == MouseEventType.MouseDown)
         {
             TargetIndex = Array.IndexOf(PadCiliders, target);
-            sum = (int)(10 * LeftZeciNumbers[index].CurrentChildIndex + LeftUnitatiNumbers[index].CurrentChildIndex) / (int)RightNumbers[index].CurrentChildIndex;
+            quotient = (int)(10 * LeftZeciNumbers[index].CurrentChildIndex + LeftUnitatiNumbers[index].CurrentChildIndex) / (int)RightNumbers[index].CurrentChildIndex;
             NumberResul[index].setCurrentChildIndex(TargetIndex);
-            if (sum == TargetIndex)
+            if (quotient == TargetIndex)
             {
                 Debug.Log("Good Answer");
                 foreach (GameObject pad in PadCiliders)

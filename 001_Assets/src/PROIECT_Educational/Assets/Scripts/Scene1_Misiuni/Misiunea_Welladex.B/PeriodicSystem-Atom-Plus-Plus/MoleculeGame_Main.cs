@@ -43,11 +43,11 @@ public class MoleculeGameMain : MainGameScript {
 		}
 
 		yield return new WaitForSeconds (0.1f);
-		bool alternate= molecula.atom [0].nr%2 ==0? true : false;
+		bool firstIsEven= molecula.atom [0].nr%2 ==0? true : false;
 		molecula.atom [0].setSprites ();
 		for (int i = 1; i < molecula.atom.Length; i++) {
 			
-			if (alternate) {
+			if (firstIsEven) {
 				while (molecula.atom [i].nr % 2 != 0) {
 					molecula.atom [i].GetNumber ();
 				}	
