@@ -181,7 +181,7 @@ public class MeteoritUniter : MainGameScript
         while (!locationFound)
         {
             point = getRandomPosition();
-            locationFound = isGoodLocation(point);
+            locationFound = isGoodLocation(point, meteor);
         }
         meteor.movingTo = point;
         float time = tCalc.calcTime(meteor.transform.position, point);

@@ -1,4 +1,5 @@
-// Test of CameleonTongueLevelManager: pulling the CD to the cameleon wins each level.
+// Tests of CameleonTongueLevelManager: pulling the CD to the cameleon wins each level; a tongue sent back grabs nothing.
+using UnityEngine;
 using Xunit;
 
 public class CameleonTongueLevelManagerTests
@@ -15,5 +16,15 @@ public class CameleonTongueLevelManagerTests
             Host.Run("wait 1");
         }
         Assert.True(Play.Said("die(1)"));
+    }
+
+    [Fact]
+    public void TongueSentBackGrabsNothingOnTheWay()
+    {
+        Host.Start("CameleonTongueLevelManager");
+        Host.Run("click eatCD");
+        Host.Run("touch tongueTop bg");
+        Host.Run("touch tongueTop wood");
+        Assert.False(Host.Find("wood").GetComponent<SpringJoint2D>().enabled);
     }
 }

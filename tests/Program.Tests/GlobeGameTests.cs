@@ -1,5 +1,6 @@
 // Tests of GlobeGame: sending three quarters of the strongest globe to the weakest of the AI's until all are taken.
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class GlobeGameTests
@@ -40,5 +41,30 @@ public class GlobeGameTests
         Host.Run("wait 2.1");
         Assert.True(Host.Find("globe_1/side/0/t").activeSelf);
         Assert.Equal(globes[1].globeNumber, Play.Seq("globe_1/side/0/h") * 100 + Play.Seq("globe_1/side/0/t") * 10 + Play.Seq("globe_1/side/0/u"));
+    }
+
+    /// <summary>The effect, turned back by the 180 degrees it is turned by, points the way it flies.</summary>
+    static void FacesTheWayItFlies(string effect)
+    {
+        Transform t = Host.Find(effect).transform;
+        Vector3 from = t.position;
+        Host.Run("wait 0.1");
+        Vector3 way = (t.position - from).normalized;
+        double back = (t.eulerAngles.z + 180) * System.Math.PI / 180;
+        Assert.Equal(way.x, System.Math.Cos(back), 2);
+        Assert.Equal(way.y, System.Math.Sin(back), 2);
+    }
+
+    [Fact]
+    public void SentPointsFaceTheGlobeTheyFlyTo()
+    {
+        Host.Start("GlobeGame");
+        Host.Find("globe_2").transform.position = new Vector3(3, 2, 0); // off the line of the other two
+        Host.Run("click globe_0/quarter");
+        Host.Run("click globe_2/target");
+        Host.Run("wait 0.1");
+        FacesTheWayItFlies("greenEffect(Clone)");
+        for (int i = 0; i < 60 && !Engine.Roots.Any(o => o.name == "redEffect(Clone)"); i++) Host.Run("wait 0.1");
+        FacesTheWayItFlies("redEffect(Clone)");
     }
 }

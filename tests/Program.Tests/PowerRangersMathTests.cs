@@ -1,6 +1,7 @@
 // Tests of PowerRangersMath: a round pairs a x b with a robot half showing the product, then b x a with the other half.
 using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class PowerRangersMathTests
@@ -34,5 +35,6 @@ public class PowerRangersMathTests
         Host.Run("click left0");
         Host.Run("click " + Half("L", Play.Seq("left0/a") * Play.Seq("left0/b"), false));
         Assert.Equal(2, Play.Lives());
+        Assert.Single(Engine.Output, "[sound] badFX");
     }
 }

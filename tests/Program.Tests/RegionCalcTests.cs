@@ -37,6 +37,25 @@ public class RegionCalcTests
             }
         }
         Assert.True(Play.Said("die(1)"));
+        Assert.Single(Host.Find("map0").GetComponentsInChildren<MapMouseEvent>());
+        // the maps left white take no more clicks
+        foreach (int i in byResult) Host.Run("click map" + i);
+        Assert.Single(Engine.Output, "die(1)");
+        Assert.Equal(3, Play.Lives());
+    }
+
+    [Fact]
+    public void DisplaysFollowTheValuesSetInCode()
+    {
+        Host.Start("RegionCalc");
+        CalculationDiplay calc = Host.Find("map0/calc").GetComponent<CalculationDiplay>();
+        calc.calculation = "128+35";
+        Host.Run("wait 0.1");
+        Assert.True(calc.hasTrecere);
+        NumberDisplay a = Host.Find("map0/calc/a").GetComponent<NumberDisplay>();
+        a.number = 0;
+        Host.Run("wait 0.1");
+        Assert.DoesNotContain(a.renderers, r => r.gameObject.activeSelf);
     }
 
     [Fact]

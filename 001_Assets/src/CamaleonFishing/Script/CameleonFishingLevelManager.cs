@@ -87,7 +87,7 @@ public class CameleonFishingLevelManager : MainGameScript
                 Debug.Log("END GAME BAD");
                 if (currentLevel != null)
                 {
-                    Destroy(currentLevel);
+                    Destroy(currentLevel.gameObject);
                     currentLevel = null;
                 }
                 die(0);

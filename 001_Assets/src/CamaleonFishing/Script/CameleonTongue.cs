@@ -159,6 +159,7 @@ public class CameleonTongue : MonoBehaviour
                 go.AddComponent<Rigidbody2D>().isKinematic = true;
                 if (line != null)
                 {
+                    Destroy(line.material);
                     Destroy(line.gameObject);
                     stickEntered = false;
                     fishEntered = false;
@@ -217,6 +218,7 @@ public class CameleonTongue : MonoBehaviour
     //if is coliding with a bad water object
     void DestroyLine()
     {        
+        Destroy(line.material);
         Destroy(line.gameObject);
         line = null;
         stickEntered = false;
@@ -224,6 +226,10 @@ public class CameleonTongue : MonoBehaviour
     }
     void OnDestroy()
     {
+        if (line != null)
+        {
+            Destroy(line.material);
+        }
         foreach (GameObject o in waterObjects)
         {
             if (o != null)

@@ -84,11 +84,13 @@ public class CameleonController : MonoBehaviour
 
             if (other.name.Contains("bg"))
             {
+                isShrinking = true;
                 StartShrinking(shrinkSpeed);
             }
             else if (other.name.Contains("metal"))
             {
-                other.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(tongueTopRigidBody2D.velocity / 20, tongueTopRigidBody2D.velocity, ForceMode2D.Impulse);
+                other.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(tongueTopRigidBody2D.velocity / 20, tongueTop.transform.position, ForceMode2D.Impulse);
+                isShrinking = true;
                 StartShrinking(shrinkSpeed);
             }
             else if (other.name.Contains("CD") || other.name.Contains("wood"))

@@ -122,7 +122,8 @@ public class GlobeGame : MainGameScript
 				GameObject redEffect = Instantiate(this.redEffectObjectPrefab, this.globeControllers[this.AIGlobeToAttackIndex].transform.position, Quaternion.identity);
 
 				// animate red effect
-				redEffect.transform.DORotate(new Vector3(this.globeControllers[otherGlobeIndex].transform.position.x, this.globeControllers[otherGlobeIndex].transform.position.y, this.globeControllers[otherGlobeIndex].transform.position.z - 180f), 0.01f).SetEase(Ease.Linear);
+				Vector3 toOtherGlobe = this.globeControllers[otherGlobeIndex].transform.position - redEffect.transform.position;
+				redEffect.transform.DORotate(new Vector3(0, 0, Mathf.Atan2(toOtherGlobe.y, toOtherGlobe.x) * Mathf.Rad2Deg - 180f), 0.01f).SetEase(Ease.Linear);
 				redEffect.transform.DOMove(this.globeControllers[otherGlobeIndex].transform.position, 2, false).SetEase(Ease.Linear).OnComplete(() => 
 				{
 					// trigger on move done

@@ -354,7 +354,7 @@ public class BirdsSelection : MainGameScript
         int firstNumberSute = setFirstNumber.getRandom();
         this.firstNumberSute.setCurrentChildIndex(firstNumberSute);
 
-        if (setSecondNumber.randomRule.hasNumbersLeft())
+        if (!setSecondNumber.randomRule.hasNumbersLeft())
         {
             setSecondNumber.randomRule.Reset();
         }
@@ -428,7 +428,7 @@ public class BirdsSelection : MainGameScript
              firstNumberSute = setFirstNumber.getRandom();
             this.firstNumberSute.setCurrentChildIndex(firstNumberSute);
 
-            if (setSecondNumber.randomRule.hasNumbersLeft())
+            if (!setSecondNumber.randomRule.hasNumbersLeft())
             {
                 setSecondNumber.randomRule.Reset();
             }

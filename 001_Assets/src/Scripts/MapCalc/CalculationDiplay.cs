@@ -34,6 +34,7 @@ public class CalculationDiplay : MonoBehaviour
                 _Calculation = value;
                 OldCalculation = value;
                 RendereCalc(); 
+                hasTrecere = HasTrecerePesteOrdin();
             }
         }
 

@@ -25,6 +25,7 @@ public class NumberDisplay : MonoBehaviour
                 {
                     renderers[i].gameObject.SetActive(false);
                 }
+                return;
             }
 
             int[] elements = NumberToElements(number, renderers.Length);

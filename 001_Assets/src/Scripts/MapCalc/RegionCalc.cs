@@ -150,15 +150,15 @@ public class RegionCalc : MainGameScript
         {
             for (int i = 0; i < allMaps.Length; i++)
             {
-                allMaps[i].gameObject.AddComponent<MapMouseEvent>().MouseEvent -= mapClickStage1;
-                allMaps[i].gameObject.AddComponent<MapMouseEvent>().MouseEvent += mapClickStage2;
+                allMaps[i].gameObject.GetComponent<MapMouseEvent>().MouseEvent -= mapClickStage1;
+                allMaps[i].gameObject.GetComponent<MapMouseEvent>().MouseEvent += mapClickStage2;
             }
         }
         canClick = true;
     }
 
     void mapClickStage2(MathMap target, MouseEventType type) {
-        if (type == MouseEventType.MOUSE_CLICK)
+        if (type == MouseEventType.MOUSE_CLICK && canClick)
         {
             if (target.sRenderer.color == Color.white)
             {

@@ -267,7 +267,6 @@ public class PowerRangersMath : MainGameScript
                     {
                         Debug.Log("BAD CLICK");
                         sManager.Play(badFXClip);
-                        sManager.Play(badFXClip);
 
                         if (lifeHUD.decreaseLifes() == 0)
                         {
@@ -373,7 +372,6 @@ public class PowerRangersMath : MainGameScript
                     {
                         Debug.Log("BAD CLICK");
                         sManager.Play(badFXClip);
-                        sManager.Play(badFXClip);
 
                         if (lifeHUD.decreaseLifes() == 0)
                         {
@@ -418,7 +416,6 @@ public class PowerRangersMath : MainGameScript
                     else
                     {
                         Debug.Log("BAD CLICK");
-                        sManager.Play(badFXClip);
                         sManager.Play(badFXClip);
 
                         if (lifeHUD.decreaseLifes() == 0)
@@ -521,7 +518,6 @@ public class PowerRangersMath : MainGameScript
                 {
                     Debug.Log("BAD CLICK");
                     sManager.Play(badFXClip);
-                    sManager.Play(badFXClip);
 
                     if (lifeHUD.decreaseLifes() == 0)
                     {
@@ -620,7 +616,6 @@ public class PowerRangersMath : MainGameScript
                 else
                 {
                     Debug.Log("BAD CLICK");
-                    sManager.Play(badFXClip);
                     sManager.Play(badFXClip);
 
                     if (lifeHUD.decreaseLifes() == 0)

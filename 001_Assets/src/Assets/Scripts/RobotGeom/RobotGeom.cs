@@ -125,6 +125,7 @@ public class RobotGeom : MainGameScript {
                     if (lifes.decreaseLifes() == 0)
                     {
                         // that means is 0 so sorry to say..
+                        canClick = false;
                         die(0);
                         return;
                     }
@@ -137,7 +138,7 @@ public class RobotGeom : MainGameScript {
     }
     IEnumerator WaitAndShot()
     {
-        if (EndGameIndex >3)
+        if (EndGameIndex >= 3) // the click that started this is counted after it
         {
             Activ = false;
         } 

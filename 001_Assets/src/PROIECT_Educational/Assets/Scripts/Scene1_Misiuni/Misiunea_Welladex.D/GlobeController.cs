@@ -90,7 +90,8 @@ public class GlobeController : MonoBehaviour
 				}
 				mainScript.RemovePoints ();
 				GameObject greenEffect = Instantiate (greenEffectObjectPrefab, mainScript.globeControllers[mainScript.senderIndex].transform.position, Quaternion.identity);
-				greenEffect.transform.DORotate (new Vector3(transform.position.x, transform.position.y, transform.position.z - 180), 0.01f).SetEase(Ease.Linear);
+				Vector3 toTarget = target.transform.position - greenEffect.transform.position;
+				greenEffect.transform.DORotate (new Vector3(0, 0, Mathf.Atan2 (toTarget.y, toTarget.x) * Mathf.Rad2Deg - 180), 0.01f).SetEase(Ease.Linear);
 				greenEffect.transform.DOMove(target.transform.position, 2).SetEase(Ease.Linear).OnComplete(delegate {
 					EffectMoveDone(greenEffect);
 					});
